@@ -136,6 +136,8 @@ public class Language_label_Manager_Lobby : MonoBehaviour {
 		lb_WATER.text = LanguageData.Req_Get_Language_GUI("ID_WATER");
 		lb_SELECT_BTN.text = LanguageData.Req_Get_Language_GUI("ID_SELECT");
 
+		GameDataManager.instance.EndGameTxt = LanguageData.Req_Get_Language_GUI ("ID_END_GAME_TEXT");
+
 		foreach(Shop_ScrollItem item in m_cCashShopManager.m_lstShop_ScrollItem)
 		{
 			switch( item.m_nShopItem )
