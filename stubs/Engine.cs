@@ -141,7 +141,7 @@ namespace UnityEngine
 			var source = original as GameObject ?? ((Component)(Object)original).gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
 			var made = new List<MonoBehaviour>();
-			Clone(source, map, made);
+			Clone(source, map, made).name = source.name + "(Clone)";
 			foreach (var c in map.Values.OfType<Component>().ToList()) Remap(c, map);
 			foreach (var b in made) Send(b, "Awake");
 			return (T)map[original];
@@ -149,7 +149,7 @@ namespace UnityEngine
 
 		static GameObject Clone(GameObject source, Dictionary<object, object> map, List<MonoBehaviour> made)
 		{
-			var copy = new GameObject(source.name + "(Clone)");
+			var copy = new GameObject(source.name);
 			copy.SetActive(source.activeSelf);
 			copy.transform.localPosition = source.transform.localPosition;
 			copy.transform.localScale = source.transform.localScale;
