@@ -7,7 +7,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using GoogleMobileAds.Api;
@@ -64,7 +63,7 @@ public class Host
 	{
 		var (component, method, error) = Target(address);
 		if (component == null) return error;
-		var handler = component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+		var handler = Engine.FindMethod(component.GetType(), method);
 		if (handler == null) return "no handler " + address;
 		var button = component.GetComponent<UIButton>();
 		if (!component.gameObject.activeInHierarchy || (button != null && !button.isEnabled)) return address + " cannot be tapped now";

@@ -216,6 +216,8 @@ namespace UnityEngine
 					.OrderBy(i => i.due).ThenBy(i => i.order).FirstOrDefault();
 				if (next == null) return;
 				invocations.Remove(next);
+				if (!next.target.destroyed && FindMethod(next.target.GetType(), next.method) == null)
+					Errors.Add(new MissingMethodException(next.target.GetType().Name, next.method));
 				Send(next.target, next.method);
 			}
 		}
@@ -232,13 +234,12 @@ namespace UnityEngine
 		public static void Send(MonoBehaviour target, string method, params object[] args)
 		{
 			if (target.destroyed) return;
-			var m = Find(target.GetType(), method);
+			var m = FindMethod(target.GetType(), method);
 			if (m != null) Call(() => m.Invoke(target, args));
-			else if (method != "Awake" && method != "Start" && method != "Update" && method != "FixedUpdate" && method != "OnApplicationPause")
-				Errors.Add(new MissingMethodException(target.GetType().Name, method));
 		}
 
-		static MethodInfo Find(Type type, string name)
+		/// <summary>The method of that name declared on the type or a base type, at any access level.</summary>
+		public static MethodInfo FindMethod(Type type, string name)
 		{
 			for (var t = type; t != null; t = t.BaseType)
 			{

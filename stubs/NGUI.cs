@@ -86,14 +86,13 @@ public abstract class UITweener : MonoBehaviour
 		if (!playing) return;
 		factor += direction * deltaTime / duration;
 		bool done = factor <= 0 || factor >= 1;
-		factor = Mathf01(factor);
+		factor = System.Math.Clamp(factor, 0f, 1f);
 		Apply(factor);
 		if (!done) return;
 		playing = false;
 		EventDelegate.Execute(onFinished);
 	}
 
-	static float Mathf01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
 	protected abstract void Apply(float f);
 }
 
