@@ -1,10 +1,13 @@
 // The host's typed input: a line is one action, delivered in one frame, as a person plays.
-//   <Type>[#n].<Method> [args]    tap the control bound to that handler (n-th such component, 0 first)
+//   <Type>[#n].<Method> [args]    tap the control bound to that handler (n-th such component, 0 first);
+//                                 refused when it is hidden, disabled or in a closed popup
 //   type <Type>[#n].<field> <text> type into that UIInput
 //   key Escape                    press the back key for one frame
 //   wait <seconds>                let time pass
-//   show                          what the screen shows: open popups and the labels shown
+//   show                          what the screen shows: open popups, labels, sprites filled
+//                                 partway, lines in a glass, buttons and toggles, and images
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -66,11 +69,40 @@ public class Host
 		var handler = Engine.FindMethod(component.GetType(), method);
 		if (handler == null) return "no handler " + address;
 		var button = component.GetComponent<UIButton>();
-		if (!component.gameObject.activeInHierarchy || (button != null && !button.isEnabled)) return address + " cannot be tapped now";
+		var controls = Engine.Components.Where(c => Bound(c).Any(d => d.Calls(component, method))).ToList();
+		if (!Shown(component) || (button != null && !button.isEnabled) || (controls.Count > 0 && !controls.Any(Usable)))
+			return address + " cannot be tapped now";
 		var given = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var values = handler.GetParameters().Select((p, i) => i < given.Length ? Convert(given[i], p.ParameterType) : p.DefaultValue).ToArray();
-		Engine.Step(() => Engine.Send((MonoBehaviour)component, method, values));
+		Engine.Step(() =>
+		{
+			foreach (var toggle in controls.OfType<UIToggle>()) toggle.value = true;
+			Engine.Send((MonoBehaviour)component, method, values);
+			if (method == "OnClick" && button != null) EventDelegate.Execute(button.onClick);
+		});
 		return string.Empty;
+	}
+
+	/// <summary>On screen: under no hidden object and in no closed popup.</summary>
+	static bool Shown(Component c)
+	{
+		if (!c.gameObject.activeInHierarchy) return false;
+		for (var t = c.transform; t != null; t = t.parent)
+		{
+			var popup = t.GetComponent<PopupUtil>();
+			if (popup != null && popup.myTP.direction <= 0) return false;
+		}
+		return true;
+	}
+
+	static List<EventDelegate> Bound(Component c)
+	{
+		return c is UIButton b ? b.onClick : c is UIToggle t ? t.onChange : new List<EventDelegate>();
+	}
+
+	static bool Usable(Component c)
+	{
+		return Shown(c) && ((Behaviour)c).enabled && !(c is UIButton b && !b.isEnabled);
 	}
 
 	static object Convert(string text, Type type)
@@ -87,7 +119,7 @@ public class Host
 		return found == null ? (null, null, "no " + m.Groups[1].Value + " #" + n + " here") : (found, m.Groups[3].Value, null);
 	}
 
-	/// <summary>The scene, the open popups and the text of every label shown.</summary>
+	/// <summary>The scene, the open popups and what is shown in them.</summary>
 	public string Show()
 	{
 		var text = new StringBuilder("scene " + SceneManager.GetActiveScene().buildIndex + (BannerView.onScreen ? ", banner on screen" : string.Empty) + "\n");
@@ -107,6 +139,21 @@ public class Host
 		var label = go.GetComponent<UILabel>();
 		if (label != null && label.enabled && !string.IsNullOrEmpty(label.text))
 			text.Append("  " + go.name + ": " + label.text.Replace("\n", " / ") + "\n");
+		var sprite = go.GetComponent<UISprite>();
+		if (sprite != null && sprite.enabled && sprite.fillAmount > 0 && sprite.fillAmount < 1)
+			text.Append("  " + go.name + ": fill " + sprite.fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+		var glass = go.transform.parent == null ? null : go.transform.parent.GetComponent<UISprite>();
+		if (sprite != null && sprite.enabled && glass != null && go.transform.localPosition.y < 0)
+			text.Append("  " + go.name + ": line at " + (1 + go.transform.localPosition.y / glass.height).ToString("0.00", CultureInfo.InvariantCulture) + "\n");
+		var image = go.GetComponent<UITexture>();
+		if (image != null && image.enabled && image.mainTexture != null)
+			text.Append("  " + go.name + ": image " + image.mainTexture.name + "\n");
+		var button = go.GetComponent<UIButton>();
+		if (button != null)
+			text.Append("  " + go.name + ": button" + (Usable(button) ? string.Empty : ", disabled") + "\n");
+		var toggle = go.GetComponent<UIToggle>();
+		if (toggle != null)
+			text.Append("  " + go.name + ": toggle " + (toggle.value ? "on" : "off") + (toggle.enabled ? string.Empty : ", disabled") + "\n");
 		foreach (var child in Engine.Children(go)) Show(child, text);
 	}
 }

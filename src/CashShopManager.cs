@@ -78,8 +78,7 @@ public class CashShopManager : MonoBehaviour {
 	public void Evt_Purchase_Success(){
 		Debug.Log ("[water2glass!]Enum mode : " + GameDataManager.instance.cur_mode.ToString ());
 		
-		// Only the lobby refreshes the item list and plays the gold effect; during play only the
-		// coin label changes.
+		// Only the lobby refreshes the item list; both play the gold effect and update the coin label.
 		if (GameDataManager.instance.cur_mode == Enum.GAME_MODE.STOP) {
 			Update_ScrollItem();
 			m_cInAppManager.ShowGoldEffect();
@@ -89,7 +88,7 @@ public class CashShopManager : MonoBehaviour {
 			if(m_cInAppManager == null){
 				Debug.Log ("[water2glass!]Inappmanager is null!");
 			}
-
+			m_cInAppManager.ShowGoldEffect();
 
 
 

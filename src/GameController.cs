@@ -160,7 +160,7 @@ public class GameController : MonoBehaviour {
 
         m_cLanguage_Loader.Initialize();
 
-        objPerpectIcon.SetActive(false);
+        objPerpectIcon.SetActive(GameDataManager.instance.PerfactUpFlag);
 
         lb_PerpectUP.text = LanguageData.Req_Get_Language_GUI("ID_PERPECT_UP") + " X " + GameDataManager.instance.GetPerpectTicket().ToString();
         lb_Hint.text = LanguageData.Req_Get_Language_GUI("ID_HINT") + " X " + GameDataManager.instance.GetHintTicket().ToString();
@@ -538,13 +538,6 @@ public class GameController : MonoBehaviour {
 			int okE = isflag ? GameDataManager.instance.standardModeDecList [3] : GameDataManager.instance.standardModeDecList [2];
 			int perG = isflag ? GameDataManager.instance.standardModeDecList [5] : GameDataManager.instance.standardModeDecList [4];
 			int perE = isflag ? GameDataManager.instance.standardModeDecList [7] : GameDataManager.instance.standardModeDecList [6];
-
-			// The four thresholds are always taken from the odd slots of standardModeDecList here,
-			// so the isflag choice made just above has no effect on the result.
-			okG = GameDataManager.instance.standardModeDecList [1];
-			okE = GameDataManager.instance.standardModeDecList [3];
-			perG = GameDataManager.instance.standardModeDecList [5];
-			perE = GameDataManager.instance.standardModeDecList [7];
 
 			// A result is graded only when mNum lies in sNum..fNum+2; anything outside stays
 			// "Miss". Equal to sNum passes this test but fails the strict check below, so it is

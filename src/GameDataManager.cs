@@ -111,8 +111,8 @@ public class GameDataManager : MonoBehaviour {
 	public List<float> MeasureModeObjWeightList = new List<float> { 0.1f, 0.11f, 0.12f, 0.13f, 0.07f, 0.075f, 0.08f, 0.085f, 0.05f, 0.055f, 0.06f, 0.065f };
 	// Measure lines, in percent of the glass.
 	public List<int> MeasureModeSaveNumList = new List<int> { 50, 60, 70, 80 };
-	// Standard grading: [1] Great and [3] Perfect within that many steps short of full; [5] and [7]
-	// with Perfect-Up. The even slots hold the same values.
+	// Standard grading: Great and Perfect within that many steps short of full, then the same two
+	// with Perfect-Up. Even slots are for other glasses, odd slots for glasses 3 to 5.
 	public List<int> standardModeDecList = new List<int> { 8, 8, 3, 3, 12, 12, 5, 5 };
 	// Coins for the 1st to 5th Perfect in a row.
 	public List<int> PerfactCoinGetList = new List<int> { 2, 3, 4, 5, 6 };
@@ -249,6 +249,8 @@ public class GameDataManager : MonoBehaviour {
 	public void StartGame (int mode) {
 		startGameType = (myGameType)mode;
 		cur_mode = Enum.GAME_MODE.INGAME;
+		// The game starts at stage 1, or at the stage of the last checkpoint reached.
+		curStage = myStates [mode] > 0 ? StageMaxList [myStates [mode] - 1] : 1;
 		PlayerPrefsElite.SetInt ("PlayCount", GetPlayCount () + 1);
 		PlayerPrefsElite.SetInt ("FirstGame", 1);
 		setNewRecord (false);

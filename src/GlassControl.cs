@@ -179,6 +179,8 @@ public class GlassControl : MonoBehaviour {
 			{
 				myFullNum = System.Convert.ToInt32(myFullNum * 0.95f);
 				mySaveNum = System.Convert.ToInt32(mySaveNum * 0.95f);
+
+				glassImgs[2].gameObject.transform.localScale = new Vector3 (1.0f, 1.0f, 1.0f);
 			}
 			else if(newSIdx == 1)
 			{

@@ -383,9 +383,7 @@ public static class LanguageData
             // markers simply vanish.
             if (i < arrstrCutOff.Length)
             {
-                // Each value is appended with a leading space, so "xx coin" with {"10"} gives " 10
-                // coin" with the space coming before the number.
-                arrstrCutOff[i] = arrstrCutOff[i] + " " + arrstrNum[i];
+                arrstrCutOff[i] = arrstrCutOff[i] + arrstrNum[i];
             }
         }
 

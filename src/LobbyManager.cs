@@ -150,7 +150,7 @@ public class LobbyManager : MonoBehaviour
 
         int gameover = GameDataManager.instance.getGameOverTotalCount();
         int standard = GameDataManager.instance.getMyModeAchiveStage(1);
-        int measureStandard = GameDataManager.instance.getMyModeAchiveStage(0);
+        int measureStandard = GameDataManager.instance.getMyModeAchiveStage(2);
 
         // An interstitial loads when the game over total is a multiple of 3, including a total of
         // zero.

@@ -15,7 +15,7 @@ public class ModeBtnClick : MonoBehaviour
 		myBtn.isEnabled = isAble;
 		myWater.enabled = isAble;
 		float achieveVal = (float)(GameDataManager.instance.getMyModeAchiveStage (myModeIdx) > 50 ? 50 : GameDataManager.instance.getMyModeAchiveStage (myModeIdx)) / 50;
-		myWater.fillAmount = 1f;
+		myWater.fillAmount = achieveVal;
 		ClearCondiObj.SetActive (!isAble);
 	}
 

@@ -28,10 +28,10 @@ public class ShopPupManager :PopupUtil
 	{
 		base.CallPopup();
 		LobbyManager.instance.myPopup = this;
-		// The shop always opens on water with the blind background.
+		// The shop always opens on water, which is always owned, with its own background.
 		curShopIdx = 0;
 		curDrinkNames.text = LanguageData.Req_Get_Language_GUI ("ID_WATER");
-		myBackImg.mainTexture = GameDataManager.instance.myThemeBgs_Blind [curShopIdx];
+		myBackImg.mainTexture = GameDataManager.instance.myThemeBgs [curShopIdx];
 		myBtnState ();
 		ShopGold.text = GameDataManager.instance.getMyCoin().ToString();
 	}
@@ -147,14 +147,13 @@ public class ShopPupManager :PopupUtil
 
 	public void BuySelectBtnClick()
 	{
-		// Indices 1 and 11 unlock by play count instead of coins. They need more than 100 and more
-		// than 300 plays.
+		// Indices 1 and 11 unlock by play count instead of coins. They need 100 and 300 plays.
 		if (curShopIdx == 1) {
-			if (GameDataManager.instance.GetPlayCount () <= 100) {
+			if (GameDataManager.instance.GetPlayCount () < 100) {
 				return;
 			}
 		} else if(curShopIdx == 11) {
-			if (GameDataManager.instance.GetPlayCount () <= 300) {
+			if (GameDataManager.instance.GetPlayCount () < 300) {
 				return;
 			}
 		}

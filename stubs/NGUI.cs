@@ -1,5 +1,6 @@
 // Stand-in for the NGUI widget kit: widgets only hold their values (nothing is drawn); tweens run
-// in the engine's frame loop over their duration, unscaled as NGUI's, then run onFinished.
+// in the engine's frame loop over their duration, unscaled as NGUI's, then run onFinished. A
+// button's onClick and a toggle's onChange hold the handlers that the scene binds to them.
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -23,7 +24,11 @@ public class UISprite : UIWidget
 
 public class UILabel : UIWidget { public string text = string.Empty; }
 public class UITexture : UIWidget { public Texture mainTexture; }
-public class UIButton : MonoBehaviour { public bool isEnabled = true; }
+public class UIButton : MonoBehaviour
+{
+	public bool isEnabled = true;
+	public List<EventDelegate> onClick = new List<EventDelegate>();
+}
 public class UIInput : MonoBehaviour { public UILabel label; }
 public class UIGrid : MonoBehaviour { }
 public class UIPanel : MonoBehaviour { public GameObject cachedGameObject { get { return gameObject; } } }
@@ -32,6 +37,7 @@ public class UIPanel : MonoBehaviour { public GameObject cachedGameObject { get 
 public class UIToggle : MonoBehaviour
 {
 	public int group;
+	public List<EventDelegate> onChange = new List<EventDelegate>();
 	bool isChecked;
 
 	public bool value
@@ -61,6 +67,8 @@ public class EventDelegate
 	readonly Callback callback;
 
 	public EventDelegate(Callback call) { callback = call; }
+
+	public bool Calls(object target, string method) { return callback.Target == target && callback.Method.Name == method; }
 
 	public static void Execute(List<EventDelegate> list)
 	{

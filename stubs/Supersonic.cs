@@ -1,6 +1,6 @@
 // Stand-in for the Supersonic ads SDK (an ad service): a rewarded video is always available and
-// plays through at once; an interstitial is loaded on request and used up when shown; there is
-// no offerwall. Its events are static, as the SDK's; the engine's reset clears them.
+// plays through at once; an interstitial is loaded on request and used up when shown; each prints
+// a line as it plays. There is no offerwall. Its events are static, as the SDK's; the engine's reset clears them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,6 +30,7 @@ public class Supersonic
 
 	public void showRewardedVideo()
 	{
+		Console.WriteLine("[rewarded video]");
 		SupersonicEvents.onRewardedVideoAdOpenedEvent?.Invoke();
 		SupersonicEvents.onRewardedVideoAdRewardedEvent?.Invoke(new SupersonicPlacement());
 		SupersonicEvents.onRewardedVideoAdClosedEvent?.Invoke();
@@ -45,6 +46,7 @@ public class Supersonic
 	{
 		if (!interstitialReady) return;
 		interstitialReady = false;
+		Console.WriteLine("[interstitial]");
 		SupersonicEvents.onInterstitialOpenEvent?.Invoke();
 		SupersonicEvents.onInterstitialCloseEvent?.Invoke();
 	}

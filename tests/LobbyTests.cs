@@ -10,11 +10,10 @@ public class LobbyTests : GameTest
 	[Fact]
 	public void Launch_shows_the_splash_then_signs_in_and_sets_up_the_lobby()
 	{
-		var lobby = Find<LobbyManager>();
-		Assert.True(Get<UITexture>(lobby, "mySplash").enabled);
+		Assert.Contains("mySplash: image splash", Show());
 		Assert.False(GPGSManager.instance.bLogin);
 		Wait(2.1f);
-		Assert.False(Get<UITexture>(lobby, "mySplash").enabled);
+		Assert.DoesNotContain("mySplash", Show());
 		Assert.True(GPGSManager.instance.bLogin);
 		Assert.EndsWith("cannot be tapped now", host.Run("ModeBtnClick#1.OnClick"));
 		var screen = Show();
@@ -31,6 +30,11 @@ public class LobbyTests : GameTest
 		Assert.True(Data.bgmSource.isPlaying);
 		Assert.Equal(10, Data.GetHintTicket());
 		Assert.Equal(10, Data.GetPerpectTicket());
+
+		PlayerPrefsElite.SetInt("UnlockMode", 2);
+		PlayerPrefsElite.SetInt("ModeAchiveStage_0", 25);
+		Find<LobbyManager>().InitModeBtns();
+		Assert.Contains("myWater: fill 0.50", Show());
 	}
 
 	[Fact]
@@ -38,7 +42,7 @@ public class LobbyTests : GameTest
 	{
 		Wait(2.1f);
 		var tuto = Find<TutoPupManager>();
-		Tap("LobbyManager.ClickModeBtn");
+		Tap("ModeBtnClick#0.OnClick");
 		Assert.True(IsOpen(tuto));
 		Tap("PopupCloseClick#2.OnClick");
 		Assert.True(IsOpen(tuto));
@@ -50,7 +54,7 @@ public class LobbyTests : GameTest
 		Assert.False(IsOpen(tuto));
 		Assert.Equal(-1, Get<TweenPosition>(tuto, "myTS_4").direction);
 
-		Tap("LobbyManager.ClickModeBtn");
+		Tap("ModeBtnClick#0.OnClick");
 		Tap("key Escape");
 		Assert.False(IsOpen(tuto));
 	}
@@ -62,6 +66,7 @@ public class LobbyTests : GameTest
 		Tap("LobbyManager.CallOption");
 		Tap("key Escape");
 		Assert.False(IsOpen(Find<OptionManager>()));
+		Assert.EndsWith("cannot be tapped now", host.Run("OptionManager.ClickCoupon"));
 		Wait(0.3f);
 		Tap("key Escape");
 		Assert.Contains("popDataLabel0: Do you want to quit the game?", Show());
@@ -92,15 +97,17 @@ public class LobbyTests : GameTest
 		Assert.True(Data.bgmSource.isPlaying);
 
 		// Water speed is locked until bought.
-		var speed = Get<UIToggle[]>(option, "myGameSpeedBtn");
-		Assert.Equal(new[] { false, true, false }, speed.Select(t => t.enabled));
+		Assert.Contains("myGameSpeedBtn0: toggle off, disabled", Show());
+		Assert.Contains("myGameSpeedBtn1: toggle on", Show());
 		Assert.True(option.sp_WaterSpeed_Slow_Lock.gameObject.activeSelf);
+		Assert.EndsWith("cannot be tapped now", host.Run("OptionManager.ClickGameSpeed_Slow"));
 		Data.Set_Buy_GameSpeed(1);
 		Tap("LobbyManager.CallOption");
-		Assert.True(speed.All(t => t.enabled));
 		Assert.False(option.sp_WaterSpeed_Fast_Lock.gameObject.activeSelf);
 		Tap("OptionManager.ClickGameSpeed_Slow");
 		Assert.Equal(Enum.WATER_SPEED.SLOW, Data.GetGameSpeed());
+		Assert.Contains("myGameSpeedBtn0: toggle on", Show());
+		Assert.Contains("myGameSpeedBtn1: toggle off", Show());
 
 		Tap("OptionManager.Click_btn_Indonesia");
 		Assert.Contains("lb_NORMAl_MODE: Mode Standar", Show());
@@ -127,6 +134,7 @@ public class LobbyTests : GameTest
 		var game = Play(1);
 		Assert.Equal(0.020f, Data.waterfillspeed);
 		Data.SetGameSpeed((int)Enum.WATER_SPEED.SLOW);
+		Miss();
 		Tap("ResultPupManager.ReplayGame");
 		Wait(0.3f);
 		Assert.Equal(0.034f, Data.waterfillspeed);
@@ -145,6 +153,7 @@ public class LobbyTests : GameTest
 		var screen = Show();
 		Assert.Contains("curDrinkNames: Water", screen);
 		Assert.Contains("getWaterTxt: Selected", screen);
+		Assert.Contains("myBackImg: image theme_0", screen);
 		Tap("ShopPupManager.ClickRightBtn");
 		Assert.Contains("curDrinkNames: Juice", Show());
 		Assert.Contains("getWaterTxt: Plays left : 100", Show());
@@ -173,10 +182,10 @@ public class LobbyTests : GameTest
 	}
 
 	[Theory]
-	[InlineData(1, 100, false)]
-	[InlineData(1, 101, true)]
-	[InlineData(11, 300, false)]
-	[InlineData(11, 301, true)]
+	[InlineData(1, 99, false)]
+	[InlineData(1, 100, true)]
+	[InlineData(11, 299, false)]
+	[InlineData(11, 300, true)]
 	public void Drinks_1_and_11_unlock_by_play_count(int drink, int plays, bool owned)
 	{
 		PlayerPrefsElite.SetInt("PlayCount", plays);
@@ -192,6 +201,8 @@ public class LobbyTests : GameTest
 	public void Play_Games_sends_each_achievement_tier_once_and_opens_its_screens()
 	{
 		Data.setMyModeAchiveStage(106);
+		PlayerPrefsElite.SetInt("ModeAchiveStage_0", 106);
+		PlayerPrefsElite.SetInt("ModeAchiveStage_2", 30);
 		Wait(2.3f);
 		Assert.Contains("[achievement] achievement_standard_l15 100%", Printed(() => Tap("LobbyManager.ClickShowAchievements")));
 		Data.setBestScore(12);
@@ -205,9 +216,10 @@ public class LobbyTests : GameTest
 			Start();
 			Wait(2.3f);
 		}
-		Assert.Equal(new[] { 1, 2, 3, 4, 4 }, earned);
+		Assert.Equal(new[] { 2, 4, 5, 6, 6 }, earned);
 		Assert.True(Data.getAchieveSuccess((int)Achie.standard_L105));
-		Assert.False(Data.getAchieveSuccess((int)Achie.standard_S15));
+		Assert.True(Data.getAchieveSuccess((int)Achie.standard_S30));
+		Assert.False(Data.getAchieveSuccess((int)Achie.standard_S50));
 	}
 
 	[Fact]

@@ -20,12 +20,16 @@ public class ResultTests : GameTest
 		Tap("ResultPupManager.GetCoinBtnClick");
 		Assert.Equal(90, Data.getMyCoin());
 		Assert.Contains("ResultInfoLabels1: 90", Show());
-		Assert.False(Get<GameObject>(ResultPupManager.instance, "freeCoinset").activeSelf);
+		Assert.Contains("freeCoinBtn: button, disabled", Show());
+		Assert.EndsWith("cannot be tapped now", host.Run("ResultPupManager.GetCoinBtnClick"));
+		Assert.Equal(90, Data.getMyCoin());
 
 		Tap("ResultPupManager.RelayGame");
 		Assert.Equal(60, Data.getMyCoin());
 		Assert.False(IsOpen(ResultPupManager.instance));
 		Assert.Contains("curGameInfo2: 60", Show());
+		Assert.Contains("curGameInfo0: 1", Show());
+		Assert.EndsWith("cannot be tapped now", host.Run("ResultPupManager.RelayGame"));
 		Miss();
 		Assert.False(Get<GameObject>(ResultPupManager.instance, "freeCoinset").activeSelf);
 
@@ -54,6 +58,7 @@ public class ResultTests : GameTest
 		Assert.Equal(10, Data.getMyCoin());
 		Assert.False(Relay());
 		Assert.True(Cash());
+		Assert.EndsWith("cannot be tapped now", host.Run("ResultPupManager.RelayGame"));
 		Data.setMyCoin(100);
 		Miss();
 		Assert.False(Relay());
@@ -76,13 +81,8 @@ public class ResultTests : GameTest
 	{
 		var game = Play(1);
 		Data.SetAdsTicket(adsRemoved);
-		int count = 0;
-		SupersonicEvents.onInterstitialOpenEvent += () => count++;
-		Engine.Send(game, "ResultCall");
-		Engine.Send(game, "ResultCall");
-		Assert.Equal(0, count);
-		Engine.Send(game, "ResultCall");
-		Assert.Equal(shown, count);
+		var shows = Enumerable.Range(0, 3).Select(i => Printed(() => Engine.Send(game, "ResultCall")).Contains("[interstitial]")).ToList();
+		Assert.Equal(new[] { false, false, shown == 1 }, shows);
 	}
 
 	[Fact]
@@ -127,6 +127,7 @@ public class ResultTests : GameTest
 	{
 		Play(mode);
 		PlayerPrefsElite.SetInt("UnlockMode", before);
+		Engine.Send(Game, "ResultCall");
 		ResultPupManager.instance.curStage = 105;
 		Tap("ResultPupManager.GoLobby");
 		Assert.Equal(after, Data.getUnlockMode());
@@ -146,6 +147,7 @@ public class ResultTests : GameTest
 		Assert.Equal(0, Data.getMyState(0));
 		Data.checkMyState(200);
 		Assert.Equal(-1, Data.getMyCurState());
+		Engine.Send(game, "ResultCall");
 		Tap("ResultPupManager.ReplayGame");
 		Wait(0.1f);
 		var screen = Show();
@@ -171,7 +173,11 @@ public class ResultTests : GameTest
 	public void Editor_test_button_is_hidden_on_a_device_and_does_what_it_says_when_tapped()
 	{
 		Play(1);
-		Assert.False(Get<GameObject>(ResultPupManager.instance, "restartBtn").activeSelf);
+		Engine.Send(Game, "ResultCall");
+		var restart = Get<GameObject>(ResultPupManager.instance, "restartBtn");
+		Assert.False(restart.activeSelf);
+		Assert.EndsWith("cannot be tapped now", host.Run("ResultPupManager.RestartBtnClick"));
+		restart.SetActive(true); // as Awake does in the editor
 		Tap("ResultPupManager.RestartBtnClick");
 		Assert.Equal(150, Data.getBestScore());
 		Assert.All(Enumerable.Range(0, 14), d => Assert.True(Data.getHaveDrink(d)));

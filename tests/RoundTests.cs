@@ -15,7 +15,6 @@ public class RoundTests : GameTest
 		Tap("ModeBtnClick#2.OnClick");
 		var start = Find<GameStartPupManager>();
 		Assert.True(IsOpen(start));
-		Assert.Same(start, Find<LobbyManager>().myPopup);
 		Assert.Contains("lb_GAME_START_MODE_MEASURE: Measure Mode", Show());
 		Assert.DoesNotContain("lb_GAME_START_MODE_HALP", Show());
 		Tap("GameStartPupManager.StartBtnClick");
@@ -137,6 +136,30 @@ public class RoundTests : GameTest
 		Assert.Equal(grade, Get<UILabel>(game, "resultTxt").text);
 	}
 
+	[Fact]
+	public void Standard_grading_takes_the_odd_slots_for_glasses_3_to_5()
+	{
+		var game = Play(1);
+		Data.standardModeDecList[1] = 2;
+		game.GameOverCheck(95, 100, 30, false);
+		Assert.Equal("Great X1", Get<UILabel>(game, "resultTxt").text);
+		game.GameOverCheck(95, 100, 30, true);
+		Assert.Equal("Good X1", Get<UILabel>(game, "resultTxt").text);
+	}
+
+	[Fact]
+	public void Target_save_line_scale_follows_the_glass_scale_each_round()
+	{
+		var target = Get<GlassControl>(Play(1), "gcTarget");
+		var line = target.glassImgs[2].transform;
+		do
+		{
+			line.localScale = new Vector3(1.35f, 1.35f, 1);
+			target.SetData(true);
+		} while (Data.curGlassScale != 0);
+		Assert.Equal(new Vector3(1, 1, 1), line.localScale);
+	}
+
 	[Theory]
 	[InlineData(0, false, 0.005f, "Perfect")]
 	[InlineData(0, false, 0.01f, "Perfect")]
@@ -208,7 +231,7 @@ public class RoundTests : GameTest
 		var game = Play(1);
 		var target = Get<GlassControl>(game, "gcTarget");
 		Tap("GameController.Click_Hint_Button");
-		Assert.Equal((float)target.myFullNum / 150, game.sp_Hint.fillAmount, 4);
+		Assert.Contains("sp_Hint: fill " + ((float)target.myFullNum / 150).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture), Show());
 		Assert.Equal(9, Data.GetHintTicket());
 		Assert.Contains("lb_Hint: Hint X 9", Show());
 

@@ -85,6 +85,7 @@ public class ShopTests : GameTest
 		int row = Engine.Components.OfType<Shop_ScrollItem>().ToList().FindIndex(i => i.m_nShopItem == Enum.SHOP.CashShop_Coin);
 		Tap("Shop_ScrollItem#" + row + ".Evt_Btn_Purchase");
 		Assert.Equal(1500, Data.getMyCoin());
+		Assert.True(Find<InAppManager>().m_GoldEffect.activeSelf);
 		Tap("CashShopManager.Req_Deactivate_Ctrl");
 		Assert.True(result.gameObject.activeSelf);
 		Assert.Contains("ResultInfoLabels1: 1500", Show());
@@ -105,6 +106,7 @@ public class ShopTests : GameTest
 		Assert.Equal(myGameType.pair, Data.startGameType);
 		Assert.Equal((int)adsType.perfectUp, PlayerPrefsElite.GetInt("myAdsType_"));
 		Wait(0.3f);
+		Assert.True(Game.objPerpectIcon.activeSelf);
 		Game.GameOverCheck(95, 100, 30, false);
 		Assert.Equal("Perfect X2", Get<UILabel>(Game, "resultTxt").text);
 	}

@@ -63,7 +63,7 @@ public class TextTests : GameTest
 		Assert.Equal(string.Empty, LanguageData.Req_Get_Language_Name(1, ref names));
 
 		Assert.Equal("Play 5 times, 5 left", LanguageData.Req_Insert_Numver("Play xx times, xx left", "5"));
-		Assert.Equal(" 10 coin  2 gem", LanguageData.Req_Insert_NumverArray("xx coin xx gem", new[] { "10", "2" }));
-		Assert.Equal(" 1 coin 2", LanguageData.Req_Insert_NumverArray("xx coin", new[] { "1", "2", "3" }));
+		Assert.Equal("10 coin 2 gem", LanguageData.Req_Insert_NumverArray("xx coin xx gem", new[] { "10", "2" }));
+		Assert.Equal("1 coin2", LanguageData.Req_Insert_NumverArray("xx coin", new[] { "1", "2", "3" }));
 	}
 }
