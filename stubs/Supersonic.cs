@@ -1,6 +1,7 @@
 // Stand-in for the Supersonic ads SDK (an ad service): a rewarded video is always available and
 // plays through at once; an interstitial is loaded on request and used up when shown; each prints
-// a line as it plays. There is no offerwall. Its events are static, as the SDK's; the engine's reset clears them.
+// a line as it plays. There is no offerwall. Its events are static, as the SDK's; the engine's
+// reset clears them.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
