@@ -1,6 +1,7 @@
 // The host's typed input: a line is one action, delivered in one frame, as a person plays.
 //   <Type>[#n].<Method> [args]    tap the control bound to that handler (n-th such component, 0 first);
-//                                 refused when it is hidden, disabled or in a closed popup
+//                                 refused when it is hidden, disabled, in a closed popup or
+//                                 behind an open one
 //   type <Type>[#n].<field> <text> type into that UIInput
 //   key Escape                    press the back key for one frame
 //   wait <seconds>                let time pass
@@ -70,7 +71,7 @@ public class Host
 		if (handler == null) return "no handler " + address;
 		var button = component.GetComponent<UIButton>();
 		var controls = Engine.Components.Where(c => Bound(c).Any(d => d.Calls(component, method))).ToList();
-		if (!Shown(component) || (button != null && !button.isEnabled) || (controls.Count > 0 && !controls.Any(Usable)))
+		if (!Shown(component) || Covered(component) || (button != null && !button.isEnabled) || (controls.Count > 0 && !controls.Any(Usable)))
 			return address + " cannot be tapped now";
 		var given = args.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		var values = handler.GetParameters().Select((p, i) => i < given.Length ? Convert(given[i], p.ParameterType) : p.DefaultValue).ToArray();
@@ -93,6 +94,15 @@ public class Host
 			if (popup != null && popup.myTP.direction <= 0) return false;
 		}
 		return true;
+	}
+
+	/// <summary>Behind an open popup: one is open (a popup, or the cash shop while shown) and the component is in none.</summary>
+	static bool Covered(Component c)
+	{
+		var open = Engine.Components.Where(p => (p is PopupUtil || p is CashShopManager) && Shown(p)).ToList();
+		for (var t = c.transform; t != null; t = t.parent)
+			if (open.Any(p => p.transform == t)) return false;
+		return open.Count > 0;
 	}
 
 	static List<EventDelegate> Bound(Component c)

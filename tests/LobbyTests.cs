@@ -54,6 +54,7 @@ public class LobbyTests : GameTest
 		Assert.False(IsOpen(tuto));
 		Assert.Equal(-1, Get<TweenPosition>(tuto, "myTS_4").direction);
 
+		Tap("PopupCloseClick#3.OnClick");
 		Tap("ModeBtnClick#0.OnClick");
 		Tap("key Escape");
 		Assert.False(IsOpen(tuto));
@@ -86,13 +87,24 @@ public class LobbyTests : GameTest
 		Tap("LobbyManager.CallOption");
 		var option = Find<OptionManager>();
 		Tap("OptionManager.ClickSoundOff");
+		Tap("OptionManager.ClickBGMOff");
+		Tap("OptionManager.Click_btn_Korea");
+		var screen = Show();
+		Assert.Contains("mySoundBtns0: toggle off", screen);
+		Assert.Contains("mySoundBtns1: toggle on", screen);
+		Assert.Contains("btn_BGM_On: toggle off", screen);
+		Assert.Contains("btn_BGM_Off: toggle on", screen);
+		Assert.Contains("btn_Language_Korea: toggle on", screen);
+		Assert.Contains("btn_Language_English: toggle off", screen);
+		Assert.False(Data.bgmSource.isPlaying);
+		Assert.EndsWith("cannot be tapped now", host.Run("LobbyManager.CallFaceBookPage"));
+		Tap("key Escape");
 		Data.effectSource.Stop();
 		Tap("LobbyManager.CallFaceBookPage");
 		Assert.False(Data.effectSource.isPlaying);
+		Tap("LobbyManager.CallOption");
 		Tap("OptionManager.ClickSoundOn");
 		Assert.True(Data.effectSource.isPlaying);
-		Tap("OptionManager.ClickBGMOff");
-		Assert.False(Data.bgmSource.isPlaying);
 		Tap("OptionManager.ClickBGMOn");
 		Assert.True(Data.bgmSource.isPlaying);
 
@@ -102,6 +114,7 @@ public class LobbyTests : GameTest
 		Assert.True(option.sp_WaterSpeed_Slow_Lock.gameObject.activeSelf);
 		Assert.EndsWith("cannot be tapped now", host.Run("OptionManager.ClickGameSpeed_Slow"));
 		Data.Set_Buy_GameSpeed(1);
+		Tap("key Escape");
 		Tap("LobbyManager.CallOption");
 		Assert.False(option.sp_WaterSpeed_Fast_Lock.gameObject.activeSelf);
 		Tap("OptionManager.ClickGameSpeed_Slow");
@@ -111,9 +124,8 @@ public class LobbyTests : GameTest
 
 		Tap("OptionManager.Click_btn_Indonesia");
 		Assert.Contains("lb_NORMAl_MODE: Mode Standar", Show());
-		Tap("LobbyManager.CallOption");
 		Assert.True(option.btn_Language_Indonesia.value);
-		Assert.False(option.btn_Language_English.value);
+		Assert.False(option.btn_Language_Korea.value);
 
 		Tap("type OptionManager.couponInput pickmelove");
 		Tap("OptionManager.ClickCoupon");
@@ -266,6 +278,7 @@ public class LobbyTests : GameTest
 		Tap("ShopPupManager.ClickRightBtn");
 		Tap("ShopPupManager.BuySelectBtnClick");
 		Tap("ShopPupManager.BuySelectBtnClick");
+		Tap("key Escape");
 		Tap("LobbyManager.CallOption");
 		Tap("OptionManager.ClickBGMOff");
 		Tap("OptionManager.Click_btn_Thai");

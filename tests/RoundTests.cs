@@ -42,6 +42,7 @@ public class RoundTests : GameTest
 		Assert.Contains("curGameInfo3: X2", Show());
 		Miss();
 		Assert.Contains("[popup ResultPupManager]", Show());
+		Assert.EndsWith("cannot be tapped now", host.Run("GameController.StartPourWater"));
 	}
 
 	[Fact]
@@ -253,6 +254,7 @@ public class RoundTests : GameTest
 		int poured = glass.curNum;
 		Wait(1);
 		Assert.Equal(poured, glass.curNum);
+		Assert.EndsWith("cannot be tapped now", host.Run("GameController.StopPourWater"));
 		Tap("CommonPupManager.NoBtnClick");
 		Wait(0.5f);
 		Assert.True(glass.curNum > poured);

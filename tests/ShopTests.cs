@@ -63,6 +63,7 @@ public class ShopTests : GameTest
 				break;
 			case Enum.SHOP.CashShop_Unlock_Mode:
 				Assert.Equal(2, Data.getUnlockMode());
+				Tap("CashShopManager.Req_Deactivate_Ctrl");
 				Assert.Equal(string.Empty, host.Run("ModeBtnClick#2.OnClick"));
 				break;
 		}
