@@ -91,6 +91,7 @@ public class AdmobManager : MonoBehaviour {
 		// The flag is set only when LoadAd does not throw, so a later call can try again.
 		try {
 			banner.LoadAd (request);
+			banner.Show ();
 			isAdsBannerSet = true;
 		}catch(System.Exception e) {
 			Debug.Log("[water2glass!]RequestBanner + e : " + e);
@@ -101,7 +102,7 @@ public class AdmobManager : MonoBehaviour {
 	//배너 숨기기
 	private void HideBanner ()
 	{
-		// Hides the banner but keeps it; clearing the flag lets Req_Show_Banner load it again.
+		// Hides the banner but keeps it; clearing the flag lets Req_Show_Banner load and show it again.
 		banner.Hide ();
 
 		isAdsBannerSet = false;

@@ -12,6 +12,9 @@ public class AdsManager : MonoBehaviour {
 	public string uniqueUserId = string.Empty;
 	public string appKey = "YOUR_SUPERSONIC_APP_KEY";
 
+	// Set when the video pays its reward; a video closed before then grants nothing.
+	bool isRewarded = false;
+
 
 	void Awake()
 	{
@@ -193,13 +196,16 @@ public void ShowRewardedAd(){
 	// ************  Invoked when Rewarded video is rewarded ************ ->
 	void RewardedVideoAdRewardedEvent(SupersonicPlacement ssp) {
 		Debug.Log ("I got RewardedVideoAdRewardedEvent, amount = " + ssp.getRewardAmount() + " name = " + ssp.getRewardName());
+		isRewarded = true;
 	}
 	
 	// ************  Invoked when the Rewarded Video ad view is about to be closed.   ************ ->
 	// ************  Your activity will now regain its focus.  ************ ->
 	void RewardedVideoAdClosedEvent() {
 		Debug.Log ("I got RewardedVideoAdClosedEvent");
-		checkMyUseType();
+		if (isRewarded)
+			checkMyUseType();
+		isRewarded = false;
 	}
 
 

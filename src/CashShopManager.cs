@@ -103,7 +103,7 @@ public class CashShopManager : MonoBehaviour {
 		m_Shop_Scroll_Grid.SetActive(true);
 		Debug.Log ("[water2glass!]m_shopscrollgrid : " + m_Shop_Scroll_Grid.ToString());
 		// split
-		Instantiate_SplitItem("SHOP");
+		Instantiate_SplitItem("ID_CAHS_SHOP");
 
 		// 장비 항목 생성
 		Instantiate_ScrollItem(Enum.SHOP.CashShop_Remove_Ads);

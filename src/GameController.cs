@@ -175,10 +175,15 @@ public class GameController : MonoBehaviour {
         CommonPupManager.instance.setPopupData(GameDataManager.instance.ReturnLobbyTxt, 0);
     }
 
+    bool isBackKeyHeld = false;
+
     void FixedUpdate()
     {
-        // GetKey repeats every physics step while Escape is held, so the popup call is repeated.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKey repeats every physics step while Escape is held, so the popup is called only on
+        // the step where the key goes down.
+        bool isBackKeyDown = Input.GetKey(KeyCode.Escape) && !isBackKeyHeld;
+        isBackKeyHeld = Input.GetKey(KeyCode.Escape);
+        if (isBackKeyDown)
         {
             ReturnLobby();
         } //빽키 처리
@@ -598,6 +603,8 @@ public class GameController : MonoBehaviour {
 
 								myWaterImgs[9].gameObject.GetComponent<UISprite>().enabled = true;
 								myWaterImgs[9].width = GameDataManager.instance.standardModeOverWaterWidthList[GameDataManager.instance.curGlassNum];
+								myWaterImgs[9].transform.localPosition
+									= new Vector3(GameDataManager.instance.curGlassNum == 18 ? 83 : 0, myWaterImgs[9].transform.localPosition.y, myWaterImgs[9].transform.localPosition.z);
 								myWaterImgs[4].gameObject.GetComponent<UISprite>().fillAmount = 1; //어차피 꽉차야함
 
 								resultString = "Perfect";
@@ -1004,8 +1011,9 @@ public class GameController : MonoBehaviour {
     #region //UpperGrade Button EventHendler
     public void Click_PerpectUP_Button()
     {
-        // A ticket is spent only when one is held; with zero tickets the boost is not applied.
-        if(GameDataManager.instance.GetPerpectTicket() <= 0)
+        // A ticket is spent only when one is held and the boost is not on yet; with zero tickets
+        // the boost is not applied.
+        if(GameDataManager.instance.GetPerpectTicket() <= 0 || GameDataManager.instance.PerfactUpFlag)
         {
             return;
         }
@@ -1017,8 +1025,7 @@ public class GameController : MonoBehaviour {
         GameDataManager.instance.SetPerpectTicket(GameDataManager.instance.GetPerpectTicket() - 1);
         lb_PerpectUP.text = LanguageData.Req_Get_Language_GUI("ID_PERPECT_UP") + " X " + GameDataManager.instance.GetPerpectTicket().ToString();
 
-        // The effect object is cleared after 2.5 s; a second tap within that time replaces obj, so
-        // only the newest one is destroyed.
+        // The effect object is cleared after 2.5 s.
         Invoke("DeactivePerpectUPEffect", 2.5f);
     }
 

@@ -212,11 +212,15 @@ public class LobbyManager : MonoBehaviour
         }
     }
 
+    bool isBackKeyHeld = false;
+
     void FixedUpdate()
     {
-        // GetKey is true for every physics step while the key is held, so a long press can repeat
-        // these calls.
-        if (Input.GetKey(KeyCode.Escape))
+        // GetKey is true for every physics step while the key is held, so a press acts only on the
+        // step where the key goes down.
+        bool isBackKeyDown = Input.GetKey(KeyCode.Escape) && !isBackKeyHeld;
+        isBackKeyHeld = Input.GetKey(KeyCode.Escape);
+        if (isBackKeyDown)
         {
             // Back closes the open popup if one is set, otherwise asks about quitting the game.
             if (myPopup != null)
@@ -329,6 +333,7 @@ public class LobbyManager : MonoBehaviour
   myMsgTp = getDrink;
   myMsgTs = getDrinks;
 
+  CancelInvoke("CloseMsgPopup");
   Invoke("CloseMsgPopup",3f);
 
   GameDataManager.instance.setHaveDrinks(2);

@@ -77,7 +77,7 @@ public class Shop_ScrollItem : MonoBehaviour {
 		m_objShop_GUI.SetActive( false );
 		m_objSplit_GUI.SetActive( true );
 
-		m_lbSplit.text = LanguageData.Req_Get_Language_GUI("ID_CAHS_SHOP");
+		m_lbSplit.text = LanguageData.Req_Get_Language_GUI(Lang_ID);
 
 	}
 	private void Init_Language()

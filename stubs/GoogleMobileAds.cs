@@ -1,5 +1,6 @@
 // Stand-in for the AdMob plug-in (an ad service): a banner "loads" at once and is then on the
-// screen until hidden. One banner slot, as the device shows it over every scene.
+// screen until hidden; a hidden banner stays hidden through a new load until it is shown. One
+// banner slot, as the device shows it over every scene.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -18,6 +19,7 @@ namespace GoogleMobileAds.Api
 	public class BannerView
 	{
 		public static bool onScreen;
+		bool hidden;
 
 		public event EventHandler<EventArgs> OnAdLoaded;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -28,10 +30,11 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			onScreen = true;
+			onScreen = !hidden;
 			OnAdLoaded?.Invoke(this, EventArgs.Empty);
 		}
 
-		public void Hide() { onScreen = false; }
+		public void Show() { hidden = false; onScreen = true; }
+		public void Hide() { hidden = true; onScreen = false; }
 	}
 }

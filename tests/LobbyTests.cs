@@ -65,8 +65,10 @@ public class LobbyTests : GameTest
 	{
 		Wait(2.1f);
 		Tap("LobbyManager.CallOption");
-		Tap("key Escape");
+		// Held past the 0.2 s the popup takes to clear, the key still acts once.
+		for (int i = 0; i < 20; i++) Engine.Step(() => Input.Press(KeyCode.Escape));
 		Assert.False(IsOpen(Find<OptionManager>()));
+		Assert.False(IsOpen(CommonPupManager.instance));
 		Assert.EndsWith("cannot be tapped now", host.Run("OptionManager.ClickCoupon"));
 		Wait(0.3f);
 		Tap("key Escape");
@@ -257,7 +259,11 @@ public class LobbyTests : GameTest
 		Assert.Equal(0, lobby.getDrinks.direction);
 		Wait(1.1f);
 		Assert.Equal(1, lobby.getDrinks.direction);
+		// Shown again, the message stays for 3 s from then.
+		Tap("LobbyManager.GetballInfoOn");
 		Wait(2);
+		Assert.Equal(1, lobby.getDrink.direction);
+		Wait(1.1f);
 		Assert.Equal(-1, lobby.getDrink.direction);
 		Assert.Equal(-1, lobby.getDrinks.direction);
 	}

@@ -211,6 +211,7 @@ public class RoundTests : GameTest
 		var glass = Get<GlassControl>(game, "gcDefault");
 		Assert.Equal(5, glass.glassImgs[2].height);
 		Tap("GameController.Click_PerpectUP_Button");
+		Tap("GameController.Click_PerpectUP_Button");
 		Assert.True(Data.PerfactUpFlag);
 		Assert.Equal(9, Data.GetPerpectTicket());
 		Assert.Contains("lb_PerpectUP: Perfect-Up X 9", Show());
@@ -255,7 +256,10 @@ public class RoundTests : GameTest
 		Wait(1);
 		Assert.Equal(poured, glass.curNum);
 		Assert.EndsWith("cannot be tapped now", host.Run("GameController.StopPourWater"));
+		// No, tapped while the key is still held, does not bring the popup back.
+		Input.Press(KeyCode.Escape);
 		Tap("CommonPupManager.NoBtnClick");
+		Assert.Equal(1, Time.timeScale);
 		Wait(0.5f);
 		Assert.True(glass.curNum > poured);
 		Tap("key Escape");

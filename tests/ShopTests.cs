@@ -101,6 +101,11 @@ public class ShopTests : GameTest
 	{
 		Wait(2.1f);
 		Tap("ModeBtnClick#0.OnClick");
+		// A video closed before it pays its reward grants nothing.
+		PlayerPrefsElite.SetInt("myAdsType_", (int)adsType.perfectUp);
+		SupersonicEvents.onRewardedVideoAdOpenedEvent();
+		SupersonicEvents.onRewardedVideoAdClosedEvent();
+		Assert.False(Data.PerfactUpFlag);
 		Tap("GameStartPupManager.PerfectUpBtnClick");
 		Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
 		Assert.True(Data.PerfactUpFlag);
