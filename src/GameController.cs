@@ -70,7 +70,7 @@ public class GameController : MonoBehaviour {
 			instance = this;
 		}
 	}
-    GameObject obj;
+    GameObject objPerpectUPEffect;
 	void SetTheme()
 	{
 		
@@ -1020,8 +1020,8 @@ public class GameController : MonoBehaviour {
 
         GameDataManager.instance.PerfactUpFlag = true;
         objPerpectIcon.SetActive(true);
-        obj = Instantiate(effect_PerpectUP);
-        obj.SetActive(true);
+        objPerpectUPEffect = Instantiate(effect_PerpectUP);
+        objPerpectUPEffect.SetActive(true);
         GameDataManager.instance.SetPerpectTicket(GameDataManager.instance.GetPerpectTicket() - 1);
         lb_PerpectUP.text = LanguageData.Req_Get_Language_GUI("ID_PERPECT_UP") + " X " + GameDataManager.instance.GetPerpectTicket().ToString();
 
@@ -1038,8 +1038,8 @@ public class GameController : MonoBehaviour {
            
         }
 
-        obj.SetActive(false);
-        Destroy(obj);
+        objPerpectUPEffect.SetActive(false);
+        Destroy(objPerpectUPEffect);
 
         CancelInvoke("DeactivePerpectUPEffect");
        

@@ -23,7 +23,7 @@ public class GameDataManager : MonoBehaviour {
 	public int curGlassScale = 0;
 	public int MeasureModeLinePos = 0;
 	public int MeasureModeObjWeight = 0;
-	public float temp = 0.0f;
+	public float MeasureModeLineFill = 0.0f;
 	public float waterspeed = 0.08f;
 	public float waterfillspeed = 0.02f;
 	public string ReturnLobbyTxt = string.Empty;
@@ -84,7 +84,7 @@ public class GameDataManager : MonoBehaviour {
 	public List<int> halfModeMaxList = new List<int> { 100, 110, 120, 130, 140, 150, 100, 120, 140, 110, 130, 150, 100, 120, 140, 110, 130, 150, 100, 120 };
 	// The half line of each glass, as a fill fraction.
 	public List<float> halfModeDecList_1 = new List<float> { 0.5f, 0.5f, 0.45f, 0.55f, 0.5f, 0.4f, 0.6f, 0.5f, 0.45f, 0.55f, 0.5f, 0.4f, 0.6f, 0.5f, 0.45f, 0.55f, 0.5f, 0.4f, 0.6f, 0.5f };
-	public List<float> harlfModeLineY = new List<float> { -100, -100, -110, -90, -100, -120, -80, -100, -110, -90, -100, -120, -80, -100, -110, -90, -100, -120, -80, -100 };
+	public List<float> halfModeLineY = new List<float> { -100, -100, -110, -90, -100, -120, -80, -100, -110, -90, -100, -120, -80, -100, -110, -90, -100, -120, -80, -100 };
 	public List<int> standardModeOverWaterWidthList = new List<int> { 150, 140, 160, 180, 170, 150, 140, 160, 130, 150, 170, 150, 140, 180, 160, 150, 130, 180, 170, 150 };
 
 	// Per measure glass.
@@ -102,8 +102,8 @@ public class GameDataManager : MonoBehaviour {
 	public List<int> standardModeSaveNumList = new List<int> { 30, 40, 50, 60, 70, 80 };
 	public List<float> GlassScaleList = new List<float> { 0.95f, 0.85f, 0.75f };
 	public List<float> GlassYPosList = new List<float> { -40, -60, -80 };
-	public List<float> harpModeGlassScaleList = new List<float> { 1.0f, 0.85f, 0.75f, 0.9f };
-	public List<float> harpModeGlassYPosList = new List<float> { -40, -60, -80, -50 };
+	public List<float> halfModeGlassScaleList = new List<float> { 1.0f, 0.85f, 0.75f, 0.9f };
+	public List<float> halfModeGlassYPosList = new List<float> { -40, -60, -80, -50 };
 	public List<float> MeasureModeGlassScaleList = new List<float> { 0.75f, 0.85f, 1.0f, 0.9f };
 	public List<float> MeasureModeGlassYPosList = new List<float> { -80, -60, -40, -50 };
 	public List<int> MeasureModeObjScaleList = new List<int> { 60, 80, 100 };

@@ -252,18 +252,18 @@ public class GlassControl : MonoBehaviour {
 		SetGlassImgs (gdIdx, plainGlassImg, fullGlassImg);
 		
 		// Random.Range here excludes Count, unlike getRandomIdx, whose range is not shown.
-		int newSIdx = Random.Range (0, GameDataManager.instance.harpModeGlassScaleList.Count);
+		int newSIdx = Random.Range (0, GameDataManager.instance.halfModeGlassScaleList.Count);
 		GameDataManager.instance.curGlassScale = newSIdx;
 		
-		// Forces scale index 3, so harpModeGlassScaleList needs at least four entries.
+		// Forces scale index 3, so halfModeGlassScaleList needs at least four entries.
 		if (gdIdx == 12 || gdIdx == 13 || gdIdx == 13) {
 			newSIdx = 3;
 		}
 		
 		//Scale 값에 따라서 설정값 변경
-		float newScale = GameDataManager.instance.harpModeGlassScaleList[newSIdx];
+		float newScale = GameDataManager.instance.halfModeGlassScaleList[newSIdx];
 		
-		float newYPos = GameDataManager.instance.harpModeGlassYPosList[newSIdx];
+		float newYPos = GameDataManager.instance.halfModeGlassYPosList[newSIdx];
 
 		Vector3 temp = gameObject.transform.localPosition;
 
@@ -304,7 +304,7 @@ public class GlassControl : MonoBehaviour {
 
 		int sNum = Random.Range(0,GameDataManager.instance.MeasureModeSaveNumList.Count);
 		// The chosen line percent is stored as a fraction, for example 40 becomes 0.4.
-		GameDataManager.instance.temp = (float)GameDataManager.instance.MeasureModeSaveNumList [sNum] / 100.0f;
+		GameDataManager.instance.MeasureModeLineFill = (float)GameDataManager.instance.MeasureModeSaveNumList [sNum] / 100.0f;
 
 		if (GameDataManager.instance.getMyState (2) == 0) {
 			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState (2));
@@ -570,8 +570,8 @@ public class GlassControl : MonoBehaviour {
 		} else {
 			glassImgs [2].height = 5;
 		}
-		// The tween goes to a per-glass Y taken from harlfModeLineY via curGlassNum, not glassID.
-		LineTp.to = new Vector3(0, GameDataManager.instance.harlfModeLineY[GameDataManager.instance.curGlassNum], 0);
+		// The tween goes to a per-glass Y taken from halfModeLineY via curGlassNum, not glassID.
+		LineTp.to = new Vector3(0, GameDataManager.instance.halfModeLineY[GameDataManager.instance.curGlassNum], 0);
 
 		LineTp.ResetToBeginning();
 		LineTp.PlayForward();
