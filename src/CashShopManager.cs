@@ -123,7 +123,7 @@ public class CashShopManager : MonoBehaviour {
 	// 항목 Instantiate
 	public void Instantiate_ScrollItem(Enum.SHOP nItemKind) {
 		// Each clone is added to the list so Update_ScrollItem and Req_SetRestore reach it.
-		Shop_ScrollItem item = Instantiate(m_Shop_ScrollItem) as Shop_ScrollItem;
+		Shop_ScrollItem item = Instantiate(m_Shop_ScrollItem);
 		item.Initialize(nItemKind);
 		item.transform.parent = m_Shop_Scroll_Grid.transform;
 		item.transform.localPosition = new Vector3(0.0f, 0.0f, 0.0f);
@@ -135,7 +135,7 @@ public class CashShopManager : MonoBehaviour {
 	// Scroll의 Instantiate
 	void Instantiate_SplitItem(string Lang_ID) {
 		// Split headers are never added to the list, so refresh and restore skip them.
-		Shop_ScrollItem item = Instantiate(m_Shop_ScrollItem) as Shop_ScrollItem;
+		Shop_ScrollItem item = Instantiate(m_Shop_ScrollItem);
 		item.Initialize_Split(Lang_ID);
 		item.transform.parent = m_Shop_Scroll_Grid.transform;
 		item.transform.localPosition = new Vector3(item.transform.localPosition.x, item.transform.localPosition.x, 0.0f);

@@ -1057,8 +1057,8 @@ public class GameController : MonoBehaviour {
             gcDefault.glassImgs[1].transform.position.x,
             gcDefault.glassImgs[1].transform.position.y,
             gcDefault.glassImgs[1].transform.position.z);
-        sp_Hint.width = (int)gcDefault.glassImgs[1].width;
-        sp_Hint.height = (int)gcDefault.glassImgs[1].height;
+        sp_Hint.width = gcDefault.glassImgs[1].width;
+        sp_Hint.height = gcDefault.glassImgs[1].height;
         if (GameDataManager.instance.startGameType == myGameType.pair)
         {
             // Pair hint fills to the ratio of the target glass to this glass, e.g. 30 / 60 gives

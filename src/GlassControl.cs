@@ -304,7 +304,7 @@ public class GlassControl : MonoBehaviour {
 
 		int sNum = Random.Range(0,GameDataManager.instance.MeasureModeSaveNumList.Count);
 		// The chosen line percent is stored as a fraction, for example 40 becomes 0.4.
-		GameDataManager.instance.MeasureModeLineFill = (float)GameDataManager.instance.MeasureModeSaveNumList [sNum] / 100.0f;
+		GameDataManager.instance.MeasureModeLineFill = GameDataManager.instance.MeasureModeSaveNumList [sNum] / 100.0f;
 
 		if (GameDataManager.instance.getMyState (2) == 0) {
 			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState (2));
@@ -465,7 +465,7 @@ public class GlassControl : MonoBehaviour {
 			}
 		} else {
 			// The value is set before incrementing, so the first call shows empty.
-			glassImgs[1].fillAmount = (float)curNum / (float)myFullNum;
+			glassImgs[1].fillAmount = (float)curNum / myFullNum;
 			curNum = curNum+1;
 		}
 	}
@@ -483,7 +483,7 @@ public class GlassControl : MonoBehaviour {
 				Invoke ("WaterImgFillMeasureMode", GameDataManager.instance.MeasureModeObjWeightList[GameDataManager.instance.MeasureModeObjWeight]);
 			}
 		} else {
-			glassImgs[1].fillAmount = (float)curNum / (float)myFullNum;
+			glassImgs[1].fillAmount = (float)curNum / myFullNum;
 			curNum = curNum+1;
 		}
 	}
@@ -494,7 +494,7 @@ public class GlassControl : MonoBehaviour {
 		// running.
 		CancelInvoke ("WaterImgFillMeasureMode");
 
-		glassImgs[1].fillAmount = (float)curNum / (float)myFullNum;
+		glassImgs[1].fillAmount = (float)curNum / myFullNum;
 		curNum = curNum+ 1;
 
 		// Fills until curNum passes checkNum; the result is only checked for pair mode.
@@ -523,7 +523,7 @@ public class GlassControl : MonoBehaviour {
 			curNum = curNum - 1;
 		}
 		
-		glassImgs[1].fillAmount = (float)curNum / (float)myFullNum;
+		glassImgs[1].fillAmount = (float)curNum / myFullNum;
 	}
 
 	//물채우기 공용메소드
@@ -531,7 +531,7 @@ public class GlassControl : MonoBehaviour {
 	{
 		CancelInvoke ("WaterImgFill");
 		
-		glassImgs[1].fillAmount = (float)curNum / (float)myFullNum;
+		glassImgs[1].fillAmount = (float)curNum / myFullNum;
 		curNum = curNum+ 1;
 
 		// More than two steps past full counts as an overflow: the spill image shows, and pair

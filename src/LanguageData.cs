@@ -192,7 +192,7 @@ public static class LanguageData
         // method returns null rather than throwing.
         m_dicLanguage_GUI.TryGetValue(strID, out cLanguage_GUI);
 
-        switch ((SystemLanguage)m_nSystemLanguage)
+        switch (m_nSystemLanguage)
         {
             case SystemLanguage.Korean:
                 str = cLanguage_GUI.strKor;
@@ -229,7 +229,7 @@ public static class LanguageData
         string str = string.Empty;
         if (nIDX < LangList.Count)
         {
-            switch ((SystemLanguage)m_nSystemLanguage)
+            switch (m_nSystemLanguage)
             {
                 case SystemLanguage.Korean:
                     {
@@ -274,7 +274,7 @@ public static class LanguageData
         string str = string.Empty;
         if (nIDX < LangList.Count)
         {
-            switch ((SystemLanguage)m_nSystemLanguage)
+            switch (m_nSystemLanguage)
             {
                 case SystemLanguage.Korean:
                     {
@@ -320,7 +320,7 @@ public static class LanguageData
         string str = string.Empty;
         if (nIDX < LangList.Count)
         {
-            switch ((SystemLanguage)m_nSystemLanguage)
+            switch (m_nSystemLanguage)
             {
                 case SystemLanguage.Korean:
                     {

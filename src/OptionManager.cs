@@ -58,7 +58,7 @@ public class OptionManager : PopupUtil
     {
         // Any language other than the four listed selects English, which matches the English
         // fallback used for text lookups.
-        switch ((SystemLanguage)LanguageData.m_nSystemLanguage)
+        switch (LanguageData.m_nSystemLanguage)
         {
             case SystemLanguage.Korean:
                 btn_Language_Korea.value = true;
@@ -156,7 +156,7 @@ public class OptionManager : PopupUtil
         sp_WaterSpeed_Fast_Lock.gameObject.SetActive(false);
 
         // An unknown stored speed leaves all three toggles as they were.
-        switch ((Enum.WATER_SPEED)GameDataManager.instance.GetGameSpeed())
+        switch (GameDataManager.instance.GetGameSpeed())
         {
             case Enum.WATER_SPEED.SLOW:
                 myGameSpeedBtn[0].value = true;
