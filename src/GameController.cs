@@ -651,7 +651,6 @@ public class GameController : MonoBehaviour {
 
     public void GameOverMeasureCheck(int mNum, int fNum)
     {
-        int sum = fNum - mNum;
 
         float glassFillAmount = gcDefault.glassImgs[1].fillAmount;
 
@@ -720,7 +719,6 @@ public class GameController : MonoBehaviour {
     /// <param name="fNum">제작자의 숫자</param>
     public void GameOverHalfCheck(int mNum, int fNum)
     {
-        int sum = fNum - mNum;
 
         float glassFillAmount = gcDefault.glassImgs[1].fillAmount;
 
@@ -911,7 +909,6 @@ public class GameController : MonoBehaviour {
 
 
         string curStageNum;
-		string curCoinStirng = string.Empty;
 
 		waterImgDrop.ResetToBeginning();
 

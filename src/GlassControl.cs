@@ -202,9 +202,6 @@ public class GlassControl : MonoBehaviour {
 			SetGlassImgs (0);
 			
 			//Scale 값에 따라서 설정값 변경
-			Vector3 temp = gameObject.transform.localPosition;
-			float newYPos = GameDataManager.instance.GlassYPosList[0];
-			
 			gameObject.transform.localPosition = new Vector3(-138, 4, 0);
 			gameObject.transform.localScale = new Vector3(1.25f,1.25f,1);
 			

@@ -190,7 +190,7 @@ public class ShopPupManager :PopupUtil
 	{
 		if (GameDataManager.instance.getHaveDrink (curShopIdx) == true) {
 			myDrinkObjArr [curShopIdx].color = DrinkStateColors [0];
-			getWaterTxt.text = getWaterTxt.text = LanguageData.Req_Get_Language_GUI ("ID_SELECT");
+			getWaterTxt.text = LanguageData.Req_Get_Language_GUI ("ID_SELECT");
 			sp_buyWaterEffect.spriteName = "Green_button";
 		} else {
 			if (curShopIdx == 1) {

@@ -120,11 +120,6 @@ public class Shop_ScrollItem : MonoBehaviour {
 
 	// 결제 상품 UI 초기화
 	private void Init_GUI() {
-		string strTitle		= string.Empty;
-		string strScript	= string.Empty;
-		string strPrice		= string.Empty;
-		string strBonus		= string.Empty;
-
 		// Every listed product costs 1100. Any other SHOP value keeps price 0 and leaves the
 		// labels as they were.
 		switch (m_nShopItem)
