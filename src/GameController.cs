@@ -172,7 +172,7 @@ public class GameController : MonoBehaviour {
     public void ReturnLobby()
     {
         CommonPupManager.instance.CallPopup();
-        CommonPupManager.instance.setPopupData(GameDataManager.instance.ReturnLobbyTxt, 0);
+        CommonPupManager.instance.setPopupData(GameDataManager.instance.ReturnLobbyTxt, (int)myUseType.pausePup);
     }
 
     bool isBackKeyHeld = false;

@@ -101,10 +101,10 @@ public class GlassControl : MonoBehaviour {
 		
 		// A state of 0 means getRandomIdx gets 0 as its range, unlike the other branch, which
 		// widens the range by glassDefaultIdx.
-		if (GameDataManager.instance.getMyState (1) == 0) {
-			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState (1));
+		if (GameDataManager.instance.getMyState ((int)myGameType.pair) == 0) {
+			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState ((int)myGameType.pair));
 		} else {
-			gdIdx = GameDataManager.instance.getRandomIdx (glassDefaultIdx + GameDataManager.instance.getMyState (1));
+			gdIdx = GameDataManager.instance.getRandomIdx (glassDefaultIdx + GameDataManager.instance.getMyState ((int)myGameType.pair));
 		}
 		
 		GameDataManager.instance.curGlassNum = gdIdx;
@@ -222,10 +222,10 @@ public class GlassControl : MonoBehaviour {
 		GameController.instance.refreshCombo ();
 
 		int gdIdx = 0;
-		if (GameDataManager.instance.getMyState (0) == 0) {
-			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState (0));
+		if (GameDataManager.instance.getMyState ((int)myGameType.half) == 0) {
+			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState ((int)myGameType.half));
 		} else {
-			gdIdx = GameDataManager.instance.getRandomIdx (glassDefaultIdx + GameDataManager.instance.getMyState (0));
+			gdIdx = GameDataManager.instance.getRandomIdx (glassDefaultIdx + GameDataManager.instance.getMyState ((int)myGameType.half));
 		}
 
 		// Glasses 18 and 12 fall back to glass 0's data, but isMissImgShow still checks for 18.
@@ -303,10 +303,10 @@ public class GlassControl : MonoBehaviour {
 		// The chosen line percent is stored as a fraction, for example 40 becomes 0.4.
 		GameDataManager.instance.MeasureModeLineFill = GameDataManager.instance.MeasureModeSaveNumList [sNum] / 100.0f;
 
-		if (GameDataManager.instance.getMyState (2) == 0) {
-			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState (2));
+		if (GameDataManager.instance.getMyState ((int)myGameType.measure) == 0) {
+			gdIdx = GameDataManager.instance.getRandomIdx (GameDataManager.instance.getMyState ((int)myGameType.measure));
 		} else {
-			gdIdx = GameDataManager.instance.getRandomIdx (MeasureModeGlassDefaultIdx + GameDataManager.instance.getMyState (2));
+			gdIdx = GameDataManager.instance.getRandomIdx (MeasureModeGlassDefaultIdx + GameDataManager.instance.getMyState ((int)myGameType.measure));
 		}
 		
 		// Glasses 3 and 7 fall back to glass 0, which also decides which collider is turned on.

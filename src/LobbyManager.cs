@@ -149,8 +149,8 @@ public class LobbyManager : MonoBehaviour
         CancelInvoke("GameCountCheck");
 
         int gameover = GameDataManager.instance.getGameOverTotalCount();
-        int standard = GameDataManager.instance.getMyModeAchiveStage(1);
-        int measureStandard = GameDataManager.instance.getMyModeAchiveStage(2);
+        int standard = GameDataManager.instance.getMyModeAchiveStage((int)myGameType.pair);
+        int measureStandard = GameDataManager.instance.getMyModeAchiveStage((int)myGameType.measure);
 
         // An interstitial loads when the game over total is a multiple of 3, including a total of
         // zero.
@@ -238,7 +238,7 @@ public class LobbyManager : MonoBehaviour
             else
             {
                 CommonPupManager.instance.CallPopup();
-                CommonPupManager.instance.setPopupData(GameDataManager.instance.EndGameTxt, 0);
+                CommonPupManager.instance.setPopupData(GameDataManager.instance.EndGameTxt, (int)myUseType.pausePup);
             }
         }
     }
