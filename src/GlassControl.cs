@@ -393,8 +393,7 @@ public class GlassControl : MonoBehaviour {
 			}
 			// Only the collider matching the glass stays active; gIdx must be below
 			// MeasureModeColliderList.Length.
-			GameObject GC = MeasureModeColliderList [gIdx];
-			GC.SetActive (true);
+			MeasureModeColliderList [gIdx].SetActive (true);
 		} else {
 			glassImgs [0].spriteName = gImg;					//빈컵 이미지 가져오기
 			glassImgs [1].spriteName = gfImg;					//물채운컵 이미지 가져오기
